@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public enum MusicTrackEmotion{ Happy, Neutral, Sad, Angry, None }
+public enum MusicTrackEmotion{ Happy, Neutral, Sad, Angry, None, MURDER, COOL }
 
 [System.Serializable]
 public class MusicTrack
@@ -129,7 +129,7 @@ public class MusicCharacter : MonoBehaviour
 			
 			// Ends the event only in the frame where music time crosses stopTime, so a stopTime
 			// already passed never fires.
-			if(currentEvent.stopTime > MusicManager.PrevTime && currentEvent.stopTime < MusicManager.CurrentTime){
+			if(currentEvent.stopTime > MusicManager.PrevTime && currentEvent.stopTime <= MusicManager.CurrentTime){
 				EndCurrentEvent();
 			}
 		}
