@@ -157,7 +157,7 @@ public class Bartender : MonoBehaviour
 
 						// Ends the event only on the frame whose interval from PrevTime to
 						// CurrentTime contains stopTime.
-						if (check.stopTime > MusicManager.PrevTime && check.stopTime < MusicManager.CurrentTime)
+						if (check.stopTime > MusicManager.PrevTime && check.stopTime <= MusicManager.CurrentTime)
 								EndCurrentEvent ();
 				}
 		}
