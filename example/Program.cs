@@ -8,7 +8,6 @@ using UnityEngine;
 
 public class Bar
 {
-	public HardcodedEvents events;
 	public MusicManager music;
 	public IntroManager intro;
 	public Bartender bartender;
@@ -47,7 +46,7 @@ public class Bar
 
 	void Load()
 	{
-		events = Add<HardcodedEvents>("HardcodedEvents");
+		Add<HardcodedEvents>("HardcodedEvents");
 		music = Add<MusicManager>("Music");
 		music.drums = Add<AudioSource>("Drums");
 		music.bass = Add<AudioSource>("Bass");
