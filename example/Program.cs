@@ -192,7 +192,7 @@ public static class Program
 		do
 		{
 			// Each key is held from its SECONDS for HOLD seconds.
-			float now = (Time.frameCount + 1) * Engine.FrameTime;
+			float now = (Time.frameCount + 1) / (float)Engine.FramesPerSecond;
 			foreach (KeyCode key in new[] { KeyCode.Return, KeyCode.Space, KeyCode.Escape })
 			{
 				if (keys.Any(k => k.key == key && now >= k.at && now < k.until))
@@ -203,7 +203,7 @@ public static class Program
 			Engine.Frame();
 			if (Time.frameCount == 1)
 				Console.WriteLine("screen {0}x{1}, viewport camera rect {2}", Screen.width, Screen.height, bar.viewport.camera.rect);
-			if (Time.frameCount % 60 == 0)
+			if (Time.frameCount % Engine.FramesPerSecond == 0)
 				Console.WriteLine(Report(bar));
 		} while (!Engine.quit && !(bar.music.drums.isPlaying && MusicManager.CurrentTime > HardcodedEvents.EndGame));
 		Console.WriteLine(Engine.quit ? "quit" : "end of game");

@@ -8,7 +8,8 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public const float FrameTime = 1f / 60f;
+		public const int FramesPerSecond = 60;
+		public const float FrameTime = 1f / FramesPerSecond;
 		public static bool quit;
 		internal static readonly List<Component> components = new List<Component>();
 		internal static readonly List<Routine> routines = new List<Routine>();

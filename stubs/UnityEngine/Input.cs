@@ -57,7 +57,7 @@ namespace UnityEngine
 		internal static void Set(int frame)
 		{
 			frameCount = frame;
-			time = frame / 60f;
+			time = frame / (float)Engine.FramesPerSecond;
 		}
 	}
 
