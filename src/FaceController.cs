@@ -67,9 +67,9 @@ public class FaceController : MonoBehaviour
 			}
 
 			yield return new WaitForSeconds(Random.Range(mouthPauseDurationRange.x, mouthPauseDurationRange.y));
+			forceStopTalking = false;
 			if (isTalking)
 			{
-				forceStopTalking = false;
 				if (head != null)
 					head.Play("Talk");
 			}

@@ -46,6 +46,16 @@ public class PartTests : Play
 		Assert.Equal(new[] { "Default", "Default" }, new[] { State(face.head), State(face.mouth) });
 		Run(1);
 		Assert.Equal(1f, face.ActionDuration, 3);
+		// Stopped in a pause and started after it, the mouth takes a new clip once back in Default.
+		face.StartTalking();
+		while (State(face.head) == "Talk")
+			Engine.Frame();
+		face.StopTalking();
+		Run(1.1f);
+		face.StartTalking();
+		face.mouth.Play("Default");
+		Engine.Frame();
+		Assert.NotEqual("Default", State(face.mouth));
 	}
 
 	[Fact]
