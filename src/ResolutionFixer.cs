@@ -23,12 +23,10 @@ public class ResolutionFixer : MonoBehaviour
 	{
 		Resolution bestResolution = Screen.currentResolution;
 		for(int i = 0; i < PotentialResolutions.Length; i ++){
-	        // Holds a width despite its name.
-	        float aspect = PotentialResolutions[i].width;
 			// Picks the widest entry not wider than the screen: a 1440 wide screen gets 1366x768.
 			// Narrower than 640 gets 640x360; at least 1920 wide matches none and keeps the
 			// current resolution.
-			if(Screen.currentResolution.width < aspect){
+			if(Screen.currentResolution.width < PotentialResolutions[i].width){
 				
 				
 				if(i == 0){
