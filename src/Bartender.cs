@@ -95,7 +95,7 @@ public class Bartender : MonoBehaviour
 				float movementRange = moveLeft ? walkRange.x : walkRange.y;
 				// The bartender walks toward the faced end of walkRange at walkSpeed units per
 				// second, and the clamp keeps him inside walkRange.
-				transform.position = new Vector3(Mathf.Clamp(Mathf.MoveTowards (transform.position.x, movementRange, walkSpeed * Time.deltaTime), walkRange.x, walkRange.y), transform.position.y, transform.position.z); ;
+				transform.position = new Vector3(Mathf.Clamp(Mathf.MoveTowards (transform.position.x, movementRange, walkSpeed * Time.deltaTime), walkRange.x, walkRange.y), transform.position.y, transform.position.z);
 
 				UpdateEvents ();
 			
